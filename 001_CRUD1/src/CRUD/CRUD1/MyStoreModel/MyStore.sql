@@ -1,0 +1,1 @@
+CREATE TABLE IF NOT EXISTS "Products" ("ProductID" serial PRIMARY KEY, "ProductName" text);
