@@ -1,15 +1,11 @@
 #!/usr/bin/env bash
-# Builds and starts the site on http://localhost:8080/: PostgreSQL with the MyStore database,
-# mono-fastcgi-server4 on 127.0.0.1:9000 and nginx in front of it. Run again to restart.
+# Builds, then (re)starts PostgreSQL, mono-fastcgi-server4 and nginx: the site on http://localhost:8080/
 set -e
 cd "$(dirname "$0")"
 site=$PWD/001_CRUD1/src/CRUD/CRUD1/CRUDSilverlight
 dotnet build -v q -nologo
 service postgresql start
-su postgres -c "psql -q" <<'SQL'
-SELECT 'CREATE ROLE mystore LOGIN PASSWORD ''mystore''' WHERE NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'mystore')\gexec
-SELECT 'CREATE DATABASE mystore OWNER mystore' WHERE NOT EXISTS (SELECT FROM pg_database WHERE datname = 'mystore')\gexec
-SQL
+su postgres -c "createuser mystore && psql -qc \"ALTER USER mystore PASSWORD 'mystore'\" && createdb -O mystore mystore" 2>/dev/null || true
 PGPASSWORD=mystore psql -q -h localhost -U mystore mystore -f 001_CRUD1/src/CRUD/CRUD1/MyStoreModel/MyStore.sql
 pkill -f fastcgi-mono-server4 || true
 nginx -c /tmp/crud-nginx.conf -s stop 2>/dev/null || true
@@ -19,14 +15,12 @@ pid /tmp/crud-nginx.pid;
 error_log /tmp/crud-nginx.log;
 events {}
 http {
-  access_log off;
   server {
     listen 127.0.0.1:8080;
     root $site;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_index Default.aspx;
-      fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_pass 127.0.0.1:9000;
     }

@@ -1,5 +1,5 @@
-// Stands in for the EntityFramework6.Npgsql provider, which no registry serves: Entity Framework's
-// provider services over Npgsql, with SQL for only the command trees that the MyStore model produces.
+// Stand-in for EntityFramework6.Npgsql (not served): EF6 provider services over Npgsql, with SQL
+// for only the command trees that the MyStore model produces.
 using System;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
@@ -24,7 +24,7 @@ namespace Npgsql
             var command = new NpgsqlCommand();
             string Sql(DbExpression e) => e switch
             {
-                DbProjectExpression p when p.Input.Expression is DbScanExpression => $"SELECT {Sql(p.Projection)} FROM {Sql(p.Input.Expression)}",
+                DbProjectExpression p => $"SELECT {Sql(p.Projection)} FROM {Sql(p.Input.Expression)}",
                 DbNewInstanceExpression n => string.Join(", ", n.Arguments.Select(Sql)),
                 DbScanExpression s => $"\"{s.Target.Name}\"",
                 DbPropertyExpression p => $"\"{p.Property.Name}\"",
@@ -50,15 +50,14 @@ namespace Npgsql
         class Manifest : DbXmlEnabledProviderManifest
         {
             public Manifest() : base(XmlReader.Create(new StringReader(
-                "<ProviderManifest Namespace=\"Npgsql\" xmlns=\"http://schemas.microsoft.com/ado/2006/04/edm/providermanifest\"><Types>"
-                + "<Type Name=\"int4\" PrimitiveTypeKind=\"Int32\" /><Type Name=\"text\" PrimitiveTypeKind=\"String\"><FacetDescriptions><MaxLength DefaultValue=\"1073741823\" Constant=\"true\" />"
-                + "<Unicode DefaultValue=\"true\" Constant=\"true\" /><FixedLength DefaultValue=\"false\" Constant=\"true\" /></FacetDescriptions></Type></Types></ProviderManifest>"))) { }
+                "<ProviderManifest Namespace='Npgsql' xmlns='http://schemas.microsoft.com/ado/2006/04/edm/providermanifest'><Types>"
+                + "<Type Name='int4' PrimitiveTypeKind='Int32' /><Type Name='text' PrimitiveTypeKind='String'><FacetDescriptions><MaxLength DefaultValue='1073741823' Constant='true' />"
+                + "<Unicode DefaultValue='true' Constant='true' /><FixedLength DefaultValue='false' Constant='true' /></FacetDescriptions></Type></Types></ProviderManifest>"))) { }
 
             public override TypeUsage GetEdmType(TypeUsage storeType) =>
                 TypeUsage.CreateDefaultTypeUsage(PrimitiveType.GetEdmPrimitiveType(((PrimitiveType)storeType.EdmType).PrimitiveTypeKind));
 
-            public override TypeUsage GetStoreType(TypeUsage edmType) =>
-                TypeUsage.CreateDefaultTypeUsage(GetStoreTypes().First(t => t.PrimitiveTypeKind == ((PrimitiveType)edmType.EdmType).PrimitiveTypeKind));
+            public override TypeUsage GetStoreType(TypeUsage edmType) => throw new NotSupportedException();
 
             protected override XmlReader GetDbInformation(string informationType) => throw new NotSupportedException(informationType);
         }

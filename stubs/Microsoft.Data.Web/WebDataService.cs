@@ -1,5 +1,5 @@
-// Stands in for Microsoft.Data.Web, the Astoria CTP server library that no registry serves: a data
-// service is the HTTP handler of an ObjectContext's entity sets, and speaks JSON.
+// Stand-in for Microsoft.Data.Web, the Astoria CTP server (not served): a data service is the HTTP
+// handler of an ObjectContext's entity sets, in JSON.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Core.Objects;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Script.Serialization;
@@ -23,14 +22,11 @@ namespace Microsoft.Data.Web
         void SetResourceContainerAccessRule(string name, ResourceContainerRights rights);
     }
 
-    public class WebDataService<T> : IHttpHandler where T : ObjectContext, new()
+    public class WebDataService<T> : IHttpHandler, IWebDataServiceConfiguration where T : ObjectContext, new()
     {
-        class Configuration : Dictionary<string, ResourceContainerRights>, IWebDataServiceConfiguration
-        {
-            public void SetResourceContainerAccessRule(string name, ResourceContainerRights rights) => this[name] = rights;
-        }
+        static Dictionary<string, ResourceContainerRights> rules;
 
-        static Configuration rules;
+        void IWebDataServiceConfiguration.SetResourceContainerAccessRule(string name, ResourceContainerRights rights) => rules[name] = rights;
 
         public bool IsReusable => false;
 
@@ -38,9 +34,8 @@ namespace Microsoft.Data.Web
         {
             if (rules == null)
             {
-                var configuration = new Configuration();
-                GetType().GetMethod("InitializeService")?.Invoke(null, new object[] { configuration });
-                rules = configuration;
+                rules = new Dictionary<string, ResourceContainerRights>();
+                GetType().GetMethod("InitializeService")?.Invoke(null, new object[] { this });
             }
             var request = context.Request;
             var response = context.Response;
@@ -56,7 +51,7 @@ namespace Microsoft.Data.Web
             var type = set.PropertyType.GetGenericArguments()[0];
             var entity = Activator.CreateInstance(type);
             void Assign(string name, object value) => type.GetProperty(name).SetValue(entity, Convert.ChangeType(value, type.GetProperty(name).PropertyType));
-            Dictionary<string, object> Scalars(object e) => type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).ToDictionary(p => p.Name, p => p.GetValue(e));
+            Dictionary<string, object> Scalars(object e) => type.GetProperties().Where(p => p.DeclaringType == type).ToDictionary(p => p.Name, p => p.GetValue(e));
             var json = new JavaScriptSerializer();
             response.ContentType = "application/json";
             using var db = new T();
@@ -69,22 +64,19 @@ namespace Microsoft.Data.Web
             }
             if (request.HttpMethod != "DELETE")
                 foreach (var value in json.Deserialize<Dictionary<string, object>>(new StreamReader(request.InputStream).ReadToEnd())) Assign(value.Key, value.Value);
-            if (request.HttpMethod == "POST")
+            if (request.HttpMethod == "POST") db.AddObject(set.Name, entity);
+            else
             {
-                db.AddObject(set.Name, entity);
-                db.SaveChanges();
-                response.StatusCode = 201;
-                response.Write(json.Serialize(Scalars(entity)));
-                return;
+                Assign(db.MetadataWorkspace.GetEntityContainer(db.DefaultContainerName, DataSpace.CSpace).BaseEntitySets[set.Name].ElementType.KeyMembers[0].Name, path.Groups[2].Value);
+                db.AttachTo(set.Name, entity);
+                if (request.HttpMethod == "DELETE") db.DeleteObject(entity);
+                else db.ObjectStateManager.ChangeObjectState(entity, EntityState.Modified);
             }
-            Assign(db.MetadataWorkspace.GetEntityContainer(db.DefaultContainerName, DataSpace.CSpace).BaseEntitySets[set.Name].ElementType.KeyMembers[0].Name, path.Groups[2].Value);
-            db.AttachTo(set.Name, entity);
-            if (request.HttpMethod == "DELETE") db.DeleteObject(entity);
-            else db.ObjectStateManager.ChangeObjectState(entity, EntityState.Modified);
             try
             {
                 db.SaveChanges();
-                response.StatusCode = 204;
+                response.StatusCode = request.HttpMethod == "POST" ? 201 : 204;
+                if (response.StatusCode == 201) response.Write(json.Serialize(Scalars(entity)));
             }
             catch (OptimisticConcurrencyException)
             {
