@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 site=$PWD/001_CRUD1/src/CRUD/CRUD1/CRUDSilverlight
 dotnet build -v q -nologo
 service postgresql start
-su postgres -c "createuser mystore && psql -qc \"ALTER USER mystore PASSWORD 'mystore'\" && createdb -O mystore mystore" 2>/dev/null || true
+su postgres -c "createuser mystore; createdb -O mystore mystore; psql -qc \"ALTER USER mystore PASSWORD 'mystore'\"" 2>/dev/null
 PGPASSWORD=mystore psql -q -h localhost -U mystore mystore -f 001_CRUD1/src/CRUD/CRUD1/MyStoreModel/MyStore.sql
 pkill -f fastcgi-mono-server4 || true
 nginx -c /tmp/crud-nginx.conf -s stop 2>/dev/null || true
