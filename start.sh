@@ -7,7 +7,7 @@ dotnet build -v q -nologo
 service postgresql start
 su postgres -c "createuser mystore; createdb -O mystore mystore; psql -qc \"ALTER USER mystore PASSWORD 'mystore'\"" 2>/dev/null
 PGPASSWORD=mystore psql -q -h localhost -U mystore mystore -f 001_CRUD1/src/CRUD/CRUD1/MyStoreModel/MyStore.sql
-pkill -f fastcgi-mono-server4 || true
+pkill -f fastcgi-mono-server4 && sleep 1 || true
 nginx -c /tmp/crud-nginx.conf -s stop 2>/dev/null || true
 setsid fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 >/tmp/crud-fastcgi.log 2>&1 < /dev/null &
 cat > /tmp/crud-nginx.conf <<CONF

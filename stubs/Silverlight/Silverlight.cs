@@ -38,7 +38,7 @@ namespace System.Windows
         {
             XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
             var xaml = XElement.Load(args[0]);
-            var type = xaml.Attribute(x + "Class").Value.Split(new[] { ";assembly=" }, 0);
+            var xClass = xaml.Attribute(x + "Class").Value.Split(new[] { ";assembly=" }, 0);
             FrameworkElement Build(XElement source, Type type)
             {
                 var element = (FrameworkElement)Activator.CreateInstance(type);
@@ -47,7 +47,7 @@ namespace System.Windows
                 (element as Canvas)?.Children.AddRange(source.Elements().Select(e => Build(e, Type.GetType("System.Windows.Controls." + e.Name.LocalName))));
                 return element;
             }
-            var page = Build(xaml, Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(args[0]), type[1])).GetType(type[0]));
+            var page = Build(xaml, Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(args[0]), xClass[1])).GetType(xClass[0]));
             page.Loaded += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), page, xaml.Attribute("Loaded").Value);
             page.Loaded(page, EventArgs.Empty);
             foreach (var name in args.Skip(1))
