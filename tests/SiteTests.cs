@@ -31,7 +31,7 @@ public class SiteTests
     {
         Send("POST", Products, "{\"ProductName\":\"b\"}");
         Send("POST", Products, "{\"ProductName\":\"a\"}");
-        Assert.Equal("[{\"ProductID\":1,\"ProductName\":\"b\"},{\"ProductID\":2,\"ProductName\":\"a\"}]", Send("GET", Products + "?$orderby=ProductID"));
+        Assert.Equal("[{\"ProductID\":2,\"ProductName\":\"a\"},{\"ProductID\":1,\"ProductName\":\"b\"}]", Send("GET", Products + "?$orderby=ProductName"));
         Send("PUT", Products + "(2)", "{\"ProductName\":\"c\"}");
         Send("DELETE", Products + "(1)");
         Assert.Equal("[{\"ProductID\":2,\"ProductName\":\"c\"}]", Send("GET", Products + "?$orderby=ProductID"));
