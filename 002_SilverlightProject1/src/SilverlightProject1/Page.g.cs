@@ -4,12 +4,11 @@ namespace SilverlightProject1
 {
     public partial class Page
     {
-        internal Canvas parentCanvas, insert, delete, update, view;
+        internal Canvas insert, delete, update, view;
         internal TextBlock insertTextBlock, deleteTextBlock, updateTextBlock, viewTextBlock;
 
         private void InitializeComponent()
         {
-            parentCanvas = (Canvas)FindName("parentCanvas");
             insert = (Canvas)FindName("insert");
             insertTextBlock = (TextBlock)FindName("insertTextBlock");
             delete = (Canvas)FindName("delete");
