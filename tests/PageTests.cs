@@ -29,5 +29,8 @@ public class PageTests
     }
 
     [Fact]
+    public void UpdateOfMissingProductSaysNotUpdated() => Assert.DoesNotContain("updated", Click("update"));
+
+    [Fact]
     public void DeleteOfMissingProductThrows() => Assert.Throws<WebException>(() => Click("delete"));
 }

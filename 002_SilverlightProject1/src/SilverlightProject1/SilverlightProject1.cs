@@ -76,12 +76,13 @@ namespace SilverlightProject1
                 pObj.ProductName = "Visual Studio 2008 Professional";
                 model.AttachObject("Products", pObj);
                 model.UpdateObject(pObj);
-                updateTextBlock.Text = "ProductID(#1) has been updated successfully. Please check Products table in SQL";
                 model.SaveChanges();
+                updateTextBlock.Text = "ProductID(#1) has been updated successfully. Please check Products table in SQL";
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                updateTextBlock.Text = ex.Message;
             }
         }
 
@@ -106,6 +107,7 @@ namespace SilverlightProject1
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                viewTextBlock.Text = ex.Message;
             }
         }
     }
